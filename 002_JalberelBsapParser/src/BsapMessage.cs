@@ -792,7 +792,7 @@ namespace Jalberel.Bsap.Parser
 				}
 				// Only Status and BSAP packets have further header lines. Other IP types keep the
 				// rest as content.
-				if (this.Type.Abbreviation == "Status")
+				if (this.Type.Abbreviation == "STATUS")
 				{
 					this.ParseStatusHeaderIP(ref rawMessage);
 				}
@@ -1552,8 +1552,8 @@ namespace Jalberel.Bsap.Parser
 			{
 				fieldSelectByte3 = GetSubSequence(this.contentSegment, byteIndex++, 1);
 			}
-			// The three bytes are stored joined. ParseRDB_DataElements later reads the selector
-			// again as byte 0 of its own field.
+			// The three bytes are stored joined, without the selector. ParseRDB_DataElements later
+			// reads them back by position.
 			this.ContentFields["Field Select"] = new MessageField(fieldSelectByte1 + fieldSelectByte2 + fieldSelectByte3, "Field Select", null, GetFSHelp(fieldSelectByte1, fieldSelectByte2, fieldSelectByte3));
 			
 		}
@@ -1685,8 +1685,7 @@ namespace Jalberel.Bsap.Parser
 				}
 			}
 			string fieldSelectString = this.requestMessage.contentFields["Field Select"].RawValue;
-			// Byte 0 of the stored field select is the selector, and the bytes after it are the
-			// optional field select bytes.
+			// The stored field select holds field select bytes one, two and three, in that order.
 			bool[] fieldSelectBits = HexToBinary(GetSubSequence(fieldSelectString, 0, 1));
             bool[] fieldSelectByte1, fieldSelectByte2;
             try
@@ -1699,7 +1698,7 @@ namespace Jalberel.Bsap.Parser
             }
             try
             {
-                fieldSelectByte2 = HexToBinary(GetSubSequence(fieldSelectString, 1, 1));
+                fieldSelectByte2 = HexToBinary(GetSubSequence(fieldSelectString, 2, 1));
             }
             catch (Exception)
             {
@@ -1851,25 +1850,25 @@ namespace Jalberel.Bsap.Parser
 					}
 					if (fieldSelectByte2 != null)
 					{
-						if (fieldSelectByte2[2] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[7] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Low Limit Address " + elementNumber] = new MessageField(code, "Low Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[1] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[6] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["High Limit Address " + elementNumber] = new MessageField(code, "High Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[2] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[5] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Extreme Low Limit Address " + elementNumber] = new MessageField(code, "Extreme Low Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[1] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[4] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Extreme High Limit Address " + elementNumber] = new MessageField(code, "Extreme High Limit Address " + elementNumber);
@@ -2003,7 +2002,7 @@ namespace Jalberel.Bsap.Parser
                 this.ParseRDB_SEC(ref index1);
                 this.ParseRDB_LST(ref index1);
                 // Only code 0D carries a list entry number in this request.
-                if (this.Type.Code == "0D")
+                if (this.Type.Code == "A0 | 0D")
                 {
                     this.ParseRDB_ListEntryNumber(ref index1);
                 }
@@ -2030,7 +2029,7 @@ namespace Jalberel.Bsap.Parser
 				this.ParseRDB_SEC(ref index1);
 				this.ParseRDB_LST(ref index1);
 				// Only code 0F carries a list entry number in this request.
-				if (this.Type.Code == "0F")
+				if (this.Type.Code == "A0 | 0F")
 				{
 					this.ParseRDB_ListEntryNumber(ref index1);
 				}
@@ -2044,7 +2043,10 @@ namespace Jalberel.Bsap.Parser
 				this.ParseRDB_NME(ref index1, out index2);
 				this.ParseRDB_LST(ref index1);
 				this.ParseRDB_NextListEntryNumber(ref index1);
-				this.ParseRDB_DataElements(ref index1, hasError, index2);
+				for (int i = 0; i < index2; i++)
+				{
+					this.ParseRDB_Logical(ref index1, i + 1);
+				}
 			}
 		}
 		
@@ -2122,7 +2124,7 @@ namespace Jalberel.Bsap.Parser
                 this.ParseRDB_LST(ref index1);
                 // Only code 8D carries a list entry number. Exactly three write field descriptors
                 // always follow.
-                if (this.type.Code == "8D")
+                if (this.type.Code == "A0 | 8D")
                 {
                     this.ParseRDB_ListEntryNumber(ref index1);
                 }
@@ -2209,6 +2211,9 @@ namespace Jalberel.Bsap.Parser
 					case "WRITE SIGNAL BY NAME" :
 						this.ParseRDB_WriteSignalByName();
 						break;
+					case "WRITE SIGNAL BY LIST" :
+						this.ParseRDB_WriteSignalByList();
+						break;
 					case "STATUS" :
 						this.ParseStatus();
 						break;
@@ -2264,8 +2269,8 @@ namespace Jalberel.Bsap.Parser
             this.ContentFields["Current Level Number"] = new MessageField(GetSubSequence(this.contentSegment, 17, 1), "Current Level Number");
             for (int i = 0; i < 7; i++)
             {
-                this.ContentFields["Level Shift Count " + i] = new MessageField(GetSubSequence(this.contentSegment, 18 + i, 1), "Level Shift Count " + i);
-                this.ContentFields["Level Bit Mask " + i] = new MessageField(GetSubSequence(this.contentSegment, 19 + i, 1), "Level Bit Mask " + i);
+                this.ContentFields["Level Shift Count " + i] = new MessageField(GetSubSequence(this.contentSegment, 18 + 2 * i, 1), "Level Shift Count " + i);
+                this.ContentFields["Level Bit Mask " + i] = new MessageField(GetSubSequence(this.contentSegment, 19 + 2 * i, 1), "Level Bit Mask " + i);
             }
         }
 		

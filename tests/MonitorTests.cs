@@ -145,7 +145,7 @@ namespace Jalberel.Bsap.Tests
         }
 
         [Fact]
-        public void MonitorShowsWhyAMessageCannotBeDecoded()
+        public void MonitorShowsWhyAMessageOrALogCannotBeRead()
         {
             string path = Write(Serial("Write", "10 02 01 07 88 01 00 00 00 0E 0D EA 07 0A 0B 0C 01 10 03"));
             using (MainWindow monitor = new MainWindow())
@@ -154,6 +154,10 @@ namespace Jalberel.Bsap.Tests
                 monitor.LoadLogFile(new FileInfo(path));
                 Find<ListView>(monitor, "messageList").Items[0].Selected = true;
                 Assert.StartsWith("The content of this message was unable to be parsed.", Find<TextBox>(monitor, "helpTextBox").Text);
+
+                File.WriteAllText(path, "just some text\n");
+                monitor.LoadLogFile(new FileInfo(path));
+                Assert.StartsWith("The selected log file cannot be parsed any further.", Status(monitor));
             }
             File.Delete(path);
         }

@@ -147,6 +147,7 @@ namespace Jalberel.Bsap.Tests
         [Fact]
         public void MonitorShowsWhyAMessageOrALogCannotBeRead()
         {
+            Settings.Default.RefreshRate = 100;
             string path = Write(Serial("Write", "10 02 01 07 88 01 00 00 00 0E 0D EA 07 0A 0B 0C 01 10 03"));
             using (MainWindow monitor = new MainWindow())
             {
@@ -157,6 +158,14 @@ namespace Jalberel.Bsap.Tests
 
                 File.WriteAllText(path, "just some text\n");
                 monitor.LoadLogFile(new FileInfo(path));
+                Assert.StartsWith("The selected log file cannot be parsed any further.", Status(monitor));
+
+                // A refresh that reads nothing new leaves the error in the status bar.
+                DateTime end = DateTime.Now.AddSeconds(0.5);
+                while (DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                }
                 Assert.StartsWith("The selected log file cannot be parsed any further.", Status(monitor));
             }
             File.Delete(path);

@@ -70,7 +70,7 @@ namespace Jalberel.Bsap.DlmMonitor {
         /// Reads what the log holds beyond the saved position and reports it in the status bar.
         /// </summary>
         private bool ReadLogFile() {
-            int count = messages.Count;
+            int count = messages.Count, position = filePosition;
             bool more, isIP;
             Exception error = BsapMessage.ReadLogFile(logFile, ref messages, ref filePosition, Settings.Default.MaxReadMessages, out more, out isIP);
             // A read that finds no new lines says false, so the flag of the read that found some stays.
@@ -80,7 +80,9 @@ namespace Jalberel.Bsap.DlmMonitor {
 
             if (error != null) {
                 statusLabel.Text = Describe(error);
-            } else {
+            } else if (messages.Count > count || position == 1) {
+                // A load reads from line 1 and always reports; a refresh that reads nothing new keeps
+                // the status, so an earlier error stays shown.
                 statusLabel.Text = messages.Count + " messages read." + (more ? " The log holds more messages." : "");
             }
             return messages.Count > count;

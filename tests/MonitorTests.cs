@@ -36,6 +36,15 @@ namespace Jalberel.Bsap.Tests
             return Find<StatusStrip>(monitor, "statusStrip").Items["statusLabel"].Text;
         }
 
+        private static void RunMessageLoop(double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+            }
+        }
+
         [Fact]
         public void LoadDialogListsTheLogsOfTheIniFilesAndAcceptsOnlyExistingFiles()
         {
@@ -161,11 +170,7 @@ namespace Jalberel.Bsap.Tests
                 Assert.StartsWith("The selected log file cannot be parsed any further.", Status(monitor));
 
                 // A refresh that reads nothing new leaves the error in the status bar.
-                DateTime end = DateTime.Now.AddSeconds(0.5);
-                while (DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                }
+                RunMessageLoop(0.5);
                 Assert.StartsWith("The selected log file cannot be parsed any further.", Status(monitor));
             }
             File.Delete(path);
@@ -210,11 +215,7 @@ namespace Jalberel.Bsap.Tests
                 Assert.NotSame(rows.Items[1].Group, rows.Items[2].Group);
 
                 // A refresh that finds no new lines keeps the log an IP log for the next listing.
-                DateTime end = DateTime.Now.AddSeconds(0.5);
-                while (DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                }
+                RunMessageLoop(0.5);
                 monitor.ApplySettings();
                 Assert.Equal("Seq. No.", rows.Columns[2].Text);
                 Assert.Equal(2, rows.Groups.Count);

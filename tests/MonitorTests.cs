@@ -76,6 +76,30 @@ namespace Jalberel.Bsap.Tests
                     Assert.Equal(-1, serialList.SelectedIndex);
                     custom.Text = log;
                     Assert.True(ok.Enabled);
+
+                    // Choosing in one box clears the others without undoing the choice.
+                    serialList.SelectedIndex = 0;
+                    Assert.Equal("", custom.Text);
+                    Assert.Equal(log, form.LogFile?.FullName);
+                    custom.Text = log;
+                    Assert.Equal(log, custom.Text);
+                    Assert.Equal(-1, serialList.SelectedIndex);
+                    Assert.True(ok.Enabled);
+                }
+
+                File.WriteAllText(Path.Combine(root, "BSIPDRV.INI"), "[DLM]\nFile=" + log + "\n");
+                using (LoadFileForm form = new LoadFileForm())
+                {
+                    ListBox serialList = Find<ListBox>(form, "serialListBox");
+                    ListBox ipList = Find<ListBox>(form, "ipListBox");
+                    serialList.SelectedIndex = 0;
+                    ipList.SelectedIndex = 0;
+                    Assert.Equal(-1, serialList.SelectedIndex);
+                    Assert.Equal(0, ipList.SelectedIndex);
+                    Assert.True(Find<Button>(form, "okButton").Enabled);
+                    serialList.SelectedIndex = 0;
+                    Assert.Equal(-1, ipList.SelectedIndex);
+                    Assert.Equal(log, form.LogFile?.FullName);
                 }
             }
             finally

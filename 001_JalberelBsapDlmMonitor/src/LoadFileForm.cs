@@ -103,11 +103,11 @@ namespace Jalberel.Bsap.DlmMonitor {
         }
 
         private void serialListBox_SelectedIndexChanged(object sender, EventArgs e) {
-            // Deselect all other boxes.
-            ipListBox.SelectedIndex = -1;
-            customTextBox.Text = "";
-
             if (serialListBox.SelectedIndex != -1) {
+                // Deselect all other boxes. Only a selection does this, so a list cleared from
+                // another box's handler leaves that box's choice alone.
+                ipListBox.SelectedIndex = -1;
+                customTextBox.Text = "";
                 // The item text is the key into serialFiles, since items are added from the same
                 // dictionary's keys.
                 logFile = serialFiles[serialListBox.SelectedItem as string];
@@ -119,11 +119,10 @@ namespace Jalberel.Bsap.DlmMonitor {
         }
 
         private void ipListBox_SelectedIndexChanged(object sender, EventArgs e) {
-            // Deselect all other boxes.
-            serialListBox.SelectedIndex = -1;
-            customTextBox.Text = "";
-
             if (ipListBox.SelectedIndex != -1) {
+                // Deselect all other boxes.
+                serialListBox.SelectedIndex = -1;
+                customTextBox.Text = "";
                 logFile = ipFiles[ipListBox.SelectedItem as string];
                 okButton.Enabled = true;
             } else {
@@ -133,9 +132,11 @@ namespace Jalberel.Bsap.DlmMonitor {
         }
 
         private void customTextBox_TextChanged(object sender, EventArgs e) {
-            // Unselect selected files.
-            serialListBox.SelectedIndex = -1;
-            ipListBox.SelectedIndex = -1;
+            // Unselect selected files, unless the text was emptied by a list's handler.
+            if (customTextBox.Text != "") {
+                serialListBox.SelectedIndex = -1;
+                ipListBox.SelectedIndex = -1;
+            }
 
             try {
                 // An empty or malformed path makes FileInfo throw; the catch treats that the same

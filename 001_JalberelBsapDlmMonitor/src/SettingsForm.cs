@@ -23,6 +23,8 @@ namespace Jalberel.Bsap.DlmMonitor
 
             requestsLabel.BackColor         = Properties.Settings.Default.RequestsColor;
             responsesLabel.BackColor        = Properties.Settings.Default.ResponsesColor;
+            requestsLabel.ForeColor         = DlmMonitor.DetermineForeColor(requestsLabel.BackColor);
+            responsesLabel.ForeColor        = DlmMonitor.DetermineForeColor(responsesLabel.BackColor);
 
             // RefreshRate is stored in milliseconds and shown in seconds, so 1500 appears as 1.5.
             // NumericUpDown throws if the stored value falls outside the control's Minimum and

@@ -63,7 +63,12 @@ namespace Jalberel.Bsap.Parser
                         childNode["Name"].InnerText, childNode["Description"].InnerText, childNode["IsProtocol"].InnerText == "True");
                     if (parentNode.Name == "MessageType")
                     {
-                        newType.parentType = list[parentNode["Code"].InnerText];
+                        // The parent is stored under its full code, which holds its own parents'
+                        // codes.
+                        string parentCode = parentNode["Code"].InnerText;
+                        for (XmlNode node = parentNode.ParentNode; node.Name == "MessageType"; node = node.ParentNode)
+                            parentCode = node["Code"].InnerText + " | " + parentCode;
+                        newType.parentType = list[parentCode];
                         // A child's code is prefixed with its parent's code. For example, parent
                         // "01" and child "02" give "01 | 02".
                         newType.code = newType.code.Insert(0, newType.parentType.code + " | ");

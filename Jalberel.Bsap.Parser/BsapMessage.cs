@@ -1889,195 +1889,195 @@ namespace Jalberel.Bsap.Parser
 		
 		private void ParseRDB_ReadSignalByAddress()
 		{
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
 			{
 				// Request content starts with the function code byte, so fields begin at byte 1.
 				// Response content has no such byte and starts at 0.
-				index1 = 1;
-				this.ParseRDB_FSS(ref index1);
-				this.ParseRDB_VER(ref index1);
-				this.ParseRDB_SEC(ref index1);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				byteIndex = 1;
+				this.ParseRDB_FSS(ref byteIndex);
+				this.ParseRDB_VER(ref byteIndex);
+				this.ParseRDB_SEC(ref byteIndex);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Address(ref index1, i + 1);
+					this.ParseRDB_Address(ref byteIndex, i + 1);
 				}
 			}
 			else
 			{
-				index1 = 0;
+				byteIndex = 0;
 				bool hasError;
-				this.ParseRDB_RER(ref index1, out hasError);
-				this.ParseRDB_NME(ref index1, out index2);
-				this.ParseRDB_DataElements(ref index1, hasError, index2);
+				this.ParseRDB_RER(ref byteIndex, out hasError);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				this.ParseRDB_DataElements(ref byteIndex, hasError, elementCount);
 			}
 		}
 		
 		private void ParseRDB_ReadLogicalByAddress()
 		{
-            int index1, index2;
+            int byteIndex, elementCount;
 			if (this.isRequest)
 			{
-				index1 = 1;
-				this.ParseRDB_VER(ref index1);
-				this.ParseRDB_SEC(ref index1);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				byteIndex = 1;
+				this.ParseRDB_VER(ref byteIndex);
+				this.ParseRDB_SEC(ref byteIndex);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Address(ref index1, i + 1);
+					this.ParseRDB_Address(ref byteIndex, i + 1);
 				}
 			}
 			else
 			{
-				index1 = 0;
+				byteIndex = 0;
 				bool hasError;
-				this.ParseRDB_RER(ref index1, out hasError);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				this.ParseRDB_RER(ref byteIndex, out hasError);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Logical(ref index1, i + 1);
+					this.ParseRDB_Logical(ref byteIndex, i + 1);
 				}
 			}
 		}
 
         private void ParseRDB_ReadSignalByName()
         {
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
             {
-                index1 = 1;
-                this.ParseRDB_FSS(ref index1);
-                this.ParseRDB_SEC(ref index1);
-                this.ParseRDB_NME(ref index1, out index2);
-                for (int i = 0; i < index2; i++)
+                byteIndex = 1;
+                this.ParseRDB_FSS(ref byteIndex);
+                this.ParseRDB_SEC(ref byteIndex);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
+                for (int i = 0; i < elementCount; i++)
                 {
-                    this.ParseRDB_Name(ref index1, i + 1);
+                    this.ParseRDB_Name(ref byteIndex, i + 1);
                 }
             }
             else
             {
-                index1 = 0;
+                byteIndex = 0;
                 bool hasError;
-                this.ParseRDB_RER(ref index1, out hasError);
-                this.ParseRDB_NME(ref index1, out index2);
-                this.ParseRDB_DataElements(ref index1, hasError, index2);
+                this.ParseRDB_RER(ref byteIndex, out hasError);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
+                this.ParseRDB_DataElements(ref byteIndex, hasError, elementCount);
             }
         }
 		
 		private void ParseRDB_ReadLogicalByName()
 		{
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
 			{
-				index1 = 1;
-				this.ParseRDB_SEC(ref index1);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				byteIndex = 1;
+				this.ParseRDB_SEC(ref byteIndex);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					ParseRDB_Name(ref index1, i + 1);
+					ParseRDB_Name(ref byteIndex, i + 1);
 				}
 			}
 			else
 			{
-				index1 = 0;
+				byteIndex = 0;
 				bool hasError;
-				this.ParseRDB_RER(ref index1, out hasError);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				this.ParseRDB_RER(ref byteIndex, out hasError);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Logical(ref index1, i + 1);
+					this.ParseRDB_Logical(ref byteIndex, i + 1);
 				}
 			}
 		}
 
         private void ParseRDB_ReadSignalByList()
         {
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
             {
-                index1 = 1;
-                this.ParseRDB_FSS(ref index1);
-                this.ParseRDB_VER(ref index1);
-                this.ParseRDB_SEC(ref index1);
-                this.ParseRDB_LST(ref index1);
+                byteIndex = 1;
+                this.ParseRDB_FSS(ref byteIndex);
+                this.ParseRDB_VER(ref byteIndex);
+                this.ParseRDB_SEC(ref byteIndex);
+                this.ParseRDB_LST(ref byteIndex);
                 // Only code 0D carries a list entry number in this request.
                 if (this.Type.Code == "A0 | 0D")
                 {
-                    this.ParseRDB_ListEntryNumber(ref index1);
+                    this.ParseRDB_ListEntryNumber(ref byteIndex);
                 }
             }
             else
             {
-                index1 = 0;
+                byteIndex = 0;
                 bool hasError;
-                this.ParseRDB_RER(ref index1, out hasError);
-                this.ParseRDB_NME(ref index1, out index2);
-                this.ParseRDB_LST(ref index1);
-                this.ParseRDB_NextListEntryNumber(ref index1);
-                this.ParseRDB_DataElements(ref index1, hasError, index2);
+                this.ParseRDB_RER(ref byteIndex, out hasError);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
+                this.ParseRDB_LST(ref byteIndex);
+                this.ParseRDB_NextListEntryNumber(ref byteIndex);
+                this.ParseRDB_DataElements(ref byteIndex, hasError, elementCount);
             }
         }
 		
 		private void ParseRDB_ReadLogicalByList()
 		{
-            int index1;
+            int byteIndex;
             if (this.isRequest)
 			{
-				index1 = 1;
-				this.ParseRDB_VER(ref index1);
-				this.ParseRDB_SEC(ref index1);
-				this.ParseRDB_LST(ref index1);
+				byteIndex = 1;
+				this.ParseRDB_VER(ref byteIndex);
+				this.ParseRDB_SEC(ref byteIndex);
+				this.ParseRDB_LST(ref byteIndex);
 				// Only code 0F carries a list entry number in this request.
 				if (this.Type.Code == "A0 | 0F")
 				{
-					this.ParseRDB_ListEntryNumber(ref index1);
+					this.ParseRDB_ListEntryNumber(ref byteIndex);
 				}
 			}
 			else
 			{
-				index1 = 0;
-				int index2;
+				byteIndex = 0;
+				int elementCount;
 				bool hasError;
-				this.ParseRDB_RER(ref index1, out hasError);
-				this.ParseRDB_NME(ref index1, out index2);
-				this.ParseRDB_LST(ref index1);
-				this.ParseRDB_NextListEntryNumber(ref index1);
-				for (int i = 0; i < index2; i++)
+				this.ParseRDB_RER(ref byteIndex, out hasError);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				this.ParseRDB_LST(ref byteIndex);
+				this.ParseRDB_NextListEntryNumber(ref byteIndex);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Logical(ref index1, i + 1);
+					this.ParseRDB_Logical(ref byteIndex, i + 1);
 				}
 			}
 		}
 		
 		private void ParseRDB_WriteSignalByAddress()
 		{
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
 			{
-				index1 = 1;
-				this.ParseRDB_VER(ref index1);
-				this.ParseRDB_SEC(ref index1);
-				this.ParseRDB_NME(ref index1, out index2);
-				for (int i = 0; i < index2; i++)
+				byteIndex = 1;
+				this.ParseRDB_VER(ref byteIndex);
+				this.ParseRDB_SEC(ref byteIndex);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
+				for (int i = 0; i < elementCount; i++)
 				{
-					this.ParseRDB_Address(ref index1, i + 1);
-					this.ParseRDB_WFD(ref index1, i + 1);
+					this.ParseRDB_Address(ref byteIndex, i + 1);
+					this.ParseRDB_WFD(ref byteIndex, i + 1);
 				}
 			}
 			else
 			{
-				index1 = 0;
+				byteIndex = 0;
 				bool hasError;
-				this.ParseRDB_RER(ref index1, out hasError);
-				this.ParseRDB_NME(ref index1, out index2);
+				this.ParseRDB_RER(ref byteIndex, out hasError);
+				this.ParseRDB_NME(ref byteIndex, out elementCount);
 				// Element error codes are present only when bit 7 of the request error code was
 				// set.
 				if (hasError)
 				{
-					for (int i = 0; i < index2; i++)
+					for (int i = 0; i < elementCount; i++)
 					{
-						this.ParseRDB_EER(ref index1, i + 1);
+						this.ParseRDB_EER(ref byteIndex, i + 1);
 					}
 				}
 			}
@@ -2085,29 +2085,29 @@ namespace Jalberel.Bsap.Parser
 
         private void ParseRDB_WriteSignalByName()
         {
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
             {
-                index1 = 1;
-                this.ParseRDB_SEC(ref index1);
-                this.ParseRDB_NME(ref index1, out index2);
-                for (int i = 0; i < index2; i++)
+                byteIndex = 1;
+                this.ParseRDB_SEC(ref byteIndex);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
+                for (int i = 0; i < elementCount; i++)
                 {
-                    this.ParseRDB_Name(ref index1, i + 1);
-                    this.ParseRDB_WFD(ref index1, i + 1);
+                    this.ParseRDB_Name(ref byteIndex, i + 1);
+                    this.ParseRDB_WFD(ref byteIndex, i + 1);
                 }
             }
             else
             {
-                index1 = 0;
+                byteIndex = 0;
                 bool hasError;
-                this.ParseRDB_RER(ref index1, out hasError);
-                this.ParseRDB_NME(ref index1, out index2);
+                this.ParseRDB_RER(ref byteIndex, out hasError);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
                 if (hasError)
                 {
-                    for (int i = 0; i < index2; i++)
+                    for (int i = 0; i < elementCount; i++)
                     {
-                        this.ParseRDB_EER(ref index1, i + 1);
+                        this.ParseRDB_EER(ref byteIndex, i + 1);
                     }
                 }
             }
@@ -2115,34 +2115,34 @@ namespace Jalberel.Bsap.Parser
 
         private void ParseRDB_WriteSignalByList()
         {
-            int index1, index2;
+            int byteIndex, elementCount;
             if (this.isRequest)
             {
-                index1 = 1;
-                this.ParseRDB_VER(ref index1);
-                this.ParseRDB_SEC(ref index1);
-                this.ParseRDB_LST(ref index1);
+                byteIndex = 1;
+                this.ParseRDB_VER(ref byteIndex);
+                this.ParseRDB_SEC(ref byteIndex);
+                this.ParseRDB_LST(ref byteIndex);
                 // Only code 8D carries a list entry number. Exactly three write field descriptors
                 // always follow.
                 if (this.type.Code == "A0 | 8D")
                 {
-                    this.ParseRDB_ListEntryNumber(ref index1);
+                    this.ParseRDB_ListEntryNumber(ref byteIndex);
                 }
-                this.ParseRDB_WFD(ref index1, 1);
-                this.ParseRDB_WFD(ref index1, 2);
-                this.ParseRDB_WFD(ref index1, 3);
+                this.ParseRDB_WFD(ref byteIndex, 1);
+                this.ParseRDB_WFD(ref byteIndex, 2);
+                this.ParseRDB_WFD(ref byteIndex, 3);
             }
             else
             {
-                index1 = 0;
+                byteIndex = 0;
                 bool hasError;
-                this.ParseRDB_RER(ref index1, out hasError);
-                this.ParseRDB_NME(ref index1, out index2);
+                this.ParseRDB_RER(ref byteIndex, out hasError);
+                this.ParseRDB_NME(ref byteIndex, out elementCount);
                 if (hasError)
                 {
-                    for (int i = 0; i < index2; i++)
+                    for (int i = 0; i < elementCount; i++)
                     {
-                        this.ParseRDB_EER(ref index1, i + 1);
+                        this.ParseRDB_EER(ref byteIndex, i + 1);
                     }
                 }
             }

@@ -1686,27 +1686,27 @@ namespace Jalberel.Bsap.Parser
 			}
 			string fieldSelectString = this.requestMessage.contentFields["Field Select"].RawValue;
 			// The stored field select holds field select bytes one, two and three, in that order.
-			bool[] fieldSelectBits = HexToBinary(GetSubSequence(fieldSelectString, 0, 1));
-            bool[] fieldSelectByte1, fieldSelectByte2;
+			bool[] fieldSelectByte1 = HexToBinary(GetSubSequence(fieldSelectString, 0, 1));
+            bool[] fieldSelectByte2, fieldSelectByte3;
             try
             {
-                fieldSelectByte1 = HexToBinary(GetSubSequence(fieldSelectString, 1, 1));
-            }
-            catch (Exception)
-            {
-                fieldSelectByte1 = null;
-            }
-            try
-            {
-                fieldSelectByte2 = HexToBinary(GetSubSequence(fieldSelectString, 2, 1));
+                fieldSelectByte2 = HexToBinary(GetSubSequence(fieldSelectString, 1, 1));
             }
             catch (Exception)
             {
                 fieldSelectByte2 = null;
             }
+            try
+            {
+                fieldSelectByte3 = HexToBinary(GetSubSequence(fieldSelectString, 2, 1));
+            }
+            catch (Exception)
+            {
+                fieldSelectByte3 = null;
+            }
 
 			// Type and Inhibits cannot be determined
-			if (!fieldSelectBits[7])
+			if (!fieldSelectByte1[7])
 			{
 				this.contentFields["Data Element(s)"] = new MessageField(GetSubSequence(this.contentSegment, byteIndex), "Data Element(s)", "(see below)", "The data element(s) could not be parsed because this message does not include a Type and Inhibits byte.");
 				return;
@@ -1724,7 +1724,7 @@ namespace Jalberel.Bsap.Parser
 					string code = GetSubSequence(this.contentSegment, byteIndex++, 1);
 					this.contentFields["Type and Inhibits " + elementNumber] = new MessageField(code, "Type and Inhibits " + elementNumber, null, GetTypeAndInhibitsHelp(code));
 					bool[] boolCode = HexToBinary(code);
-					if (fieldSelectBits[6])
+					if (fieldSelectByte1[6])
 					{
 						// A logical value is one byte, where "00 " means Off and anything else
 						// means On. An analog value is a four-byte float. Anything else is treated
@@ -1748,26 +1748,26 @@ namespace Jalberel.Bsap.Parser
 					}
 					// Units text is read only for signals whose type bit 0 is clear, and it is 6
 					// bytes long.
-					if (fieldSelectBits[5] && !boolCode[0])
+					if (fieldSelectByte1[5] && !boolCode[0])
 					{
 						code = GetSubSequence(this.contentSegment, byteIndex, 6);
 						this.contentFields["Units/Logical Text " + elementNumber] = new MessageField(code, "Units/Logical Text " + elementNumber, HexToString(code));
 						byteIndex = byteIndex + 6;
 					}
-					if (fieldSelectBits[4])
+					if (fieldSelectByte1[4])
 					{
 						code = GetSubSequence(this.contentSegment, byteIndex, 16);
 						this.contentFields["MSD Address " + elementNumber] = new MessageField(code, "MSD Address " + elementNumber);
 						byteIndex = byteIndex + 16;
 					}
-					if (fieldSelectBits[3])
+					if (fieldSelectByte1[3])
 					{
 						code = GetStringSequence(this.contentSegment, byteIndex, out byteIndex);
 						this.contentFields["Name Text " + elementNumber] = new MessageField(code, "Name Text " + elementNumber, HexToString(code));
                     }
 					// Alarm status exists only when the type marks an alarm signal. It is 1 byte
 					// for logical and 2 bytes for analog, and string signals carry none.
-					if (fieldSelectBits[2] && boolCode[2])
+					if (fieldSelectByte1[2] && boolCode[2])
 					{
 						if (!boolCode[1] && !boolCode[0])
 						{
@@ -1781,26 +1781,26 @@ namespace Jalberel.Bsap.Parser
                             byteIndex = byteIndex + 2;
 						}
 					}
-					if (fieldSelectBits[1])
+					if (fieldSelectByte1[1])
 					{
 						code = GetStringSequence(this.contentSegment, byteIndex, out byteIndex);
 						this.contentFields["Descriptor Text " + elementNumber] = new MessageField(code, "Descriptor Text " + elementNumber);
                     }
 					// Logical on/off text is 12 bytes and applies only to logical signals.
-					if (fieldSelectBits[0] && !boolCode[1] && !boolCode[0])
+					if (fieldSelectByte1[0] && !boolCode[1] && !boolCode[0])
 					{
 						code = GetSubSequence(this.contentSegment, byteIndex, 12);
 						this.contentFields["Logical On/Off Text " + elementNumber] = new MessageField(code, "Logical On/Off Text " + elementNumber, HexToString(code));
 						byteIndex = byteIndex + 12;
 					}
-					if (fieldSelectByte1 != null)
+					if (fieldSelectByte2 != null)
 					{
-						if (fieldSelectByte1[7])
+						if (fieldSelectByte2[7])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex++, 1);
 							this.contentFields["Protection Byte " + elementNumber] = new MessageField(code, "Protection Byte " + elementNumber);
                         }
-						if (fieldSelectByte1[6] && boolCode[2])
+						if (fieldSelectByte2[6] && boolCode[2])
 						{
 							if (!boolCode[1] && !boolCode[0])
 							{
@@ -1814,61 +1814,61 @@ namespace Jalberel.Bsap.Parser
 								byteIndex = byteIndex + 2;
                             }
 						}
-						if (fieldSelectByte1[5])
+						if (fieldSelectByte2[5])
 						{
 							code = GetStringSequence(this.contentSegment, byteIndex, out byteIndex);
 							this.contentFields["Base Name " + elementNumber] = new MessageField(code, "Base Name " + elementNumber, HexToString(code));
                         }
-						if (fieldSelectByte1[4])
+						if (fieldSelectByte2[4])
 						{
 							code = GetStringSequence(this.contentSegment, byteIndex, out byteIndex);
 							this.contentFields["Extension " + elementNumber] = new MessageField(code, "Extension " + elementNumber, HexToString(code));
 						}
-						if (fieldSelectByte1[3])
+						if (fieldSelectByte2[3])
 						{
 							code = GetStringSequence(this.contentSegment, byteIndex, out byteIndex);
 							this.contentFields["Attribute " + elementNumber] = new MessageField(code, "Attribute " + elementNumber, HexToString(code));
 						}
-						if (fieldSelectByte1[2] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[2] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Low Deadband Address " + elementNumber] = new MessageField(code, "Low Deadband Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte1[1] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte2[1] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["High Deadband Address " + elementNumber] = new MessageField(code, "High Deadband Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte1[0])
+						if (fieldSelectByte2[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Version Number " + elementNumber] = new MessageField(code, "Version Number " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
 					}
-					if (fieldSelectByte2 != null)
+					if (fieldSelectByte3 != null)
 					{
-						if (fieldSelectByte2[7] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte3[7] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Low Limit Address " + elementNumber] = new MessageField(code, "Low Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[6] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte3[6] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["High Limit Address " + elementNumber] = new MessageField(code, "High Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[5] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte3[5] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Extreme Low Limit Address " + elementNumber] = new MessageField(code, "Extreme Low Limit Address " + elementNumber);
 							byteIndex = byteIndex + 2;
 						}
-						if (fieldSelectByte2[4] && boolCode[1] && !boolCode[0])
+						if (fieldSelectByte3[4] && boolCode[1] && !boolCode[0])
 						{
 							code = GetSubSequence(this.contentSegment, byteIndex, 2);
 							this.contentFields["Extreme High Limit Address " + elementNumber] = new MessageField(code, "Extreme High Limit Address " + elementNumber);

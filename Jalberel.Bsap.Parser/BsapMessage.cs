@@ -474,11 +474,11 @@ namespace Jalberel.Bsap.Parser
 				}
 			}
 			
-			Regex pattern1 = new Regex("GLAD: (?<Local>\\w\\w\\w\\w)");
-            Match matched1 = pattern1.Match(rawMessage);
+			Regex gladPattern = new Regex("GLAD: (?<Local>\\w\\w\\w\\w)");
+            Match gladMatch = gladPattern.Match(rawMessage);
 			// Only a GLAD of exactly "0000" counts as local, which depends on the log printing
 			// four hex digits.
-			this.isLocal = (matched1.Groups["Local"].Value == "0000");
+			this.isLocal = (gladMatch.Groups["Local"].Value == "0000");
 
 			// Extract the GLAD header segment if
 			// there is any to be extracted
@@ -2398,18 +2398,18 @@ namespace Jalberel.Bsap.Parser
 			BsapMessage message;
 			string rawMessage;
 			string messageBuilder = "";
-			string disemboweler = null;
+			string line = null;
 			while (messageList.Count < maximumMessageCount)
 			{
 				// Extracts the first useable message string body
-				if (disemboweler == null)
+				if (line == null)
 				{
-					disemboweler = firstLine;
+					line = firstLine;
 				}
 				else
 				{
-					disemboweler = inputStream.ReadLine();
-					if (disemboweler == null)
+					line = inputStream.ReadLine();
+					if (line == null)
 					{
 						return;
 					}
@@ -2420,18 +2420,18 @@ namespace Jalberel.Bsap.Parser
 				{
 					// A new "Write" header line drops any unfinished frame and starts over. Read
 					// headers are appended to the pending frame.
-					if (disemboweler.IndexOf("Write") == -1)
+					if (line.IndexOf("Write") == -1)
 					{
-						messageBuilder += "\n" + disemboweler + "\n";
+						messageBuilder += "\n" + line + "\n";
 					}
 					else
 					{
-						messageBuilder = disemboweler + "\n";
+						messageBuilder = line + "\n";
 					}
 				}
 				else
 				{
-					messageBuilder = disemboweler + "\n";
+					messageBuilder = line + "\n";
 				}
 	
 				// Continuation lines are appended until the next line starts with an upper-case
@@ -2501,10 +2501,10 @@ namespace Jalberel.Bsap.Parser
 				packetMessage += inputStream.ReadLine().Trim () + "\n"; // Packet Length | Packet Type/flags
 				filePosition++; 
 				int subPackCount, size, subSize;
-				Regex regex1 = new Regex("Sub Packs: (?<SubPacks>\\d+)");
-                Match match1 = regex1.Match(packetMessage);
+				Regex regex = new Regex("Sub Packs: (?<SubPacks>\\d+)");
+                Match match = regex.Match(packetMessage);
 				// A missing "Sub Packs:" value makes Convert throw, which aborts the file read.
-				subPackCount = Convert.ToInt32(match1.Groups["SubPacks"].Value);
+				subPackCount = Convert.ToInt32(match.Groups["SubPacks"].Value);
 
 				// Build a message for every subpacket, or for the packet itself if it has none
 				for (int i = 0; i < ((subPackCount == 0)? 1 : subPackCount); i++)
@@ -2517,9 +2517,9 @@ namespace Jalberel.Bsap.Parser
 					rawMessage = packetMessage + inputStream.ReadLine().Trim() + "\n";
 					rawMessage += inputStream.ReadLine().Trim () + "\n"; // Packet Length | Packet Type/flags
 					filePosition += 2;
-					regex1 = new Regex("Size: (?<Size>\\d+)");
-	                match1 = regex1.Match(rawMessage);
-					size = Convert.ToInt32(match1.Groups["Size"].Value);
+					regex = new Regex("Size: (?<Size>\\d+)");
+	                match = regex.Match(rawMessage);
+					size = Convert.ToInt32(match.Groups["Size"].Value);
 					subSize = 0;
 				
 				while (subSize < size)

@@ -32,7 +32,7 @@ namespace Jalberel.Bsap.DlmMonitor {
             serialFiles = new SortedList<string,FileInfo>();
             
             try {
-                // Attempt to find the BSAP configuration file the file.
+                // Attempt to find the BSAP configuration file.
                 FileInfo configFile = new FileInfo(systemRoot + "\\BSBSAP.INI");
                 if (!configFile.Exists) {
                     throw new Exception("BSAP configuration file does not exist.");
@@ -46,10 +46,10 @@ namespace Jalberel.Bsap.DlmMonitor {
                 // Peek stops at the next section header without consuming it, so only the [DLM]
                 // section is scanned; Peek returns -1 at end of file.
                 while (reader.Peek() > -1 && reader.Peek() != '[') {
-                    Regex sLMatcher = new Regex(@"COM\d+\s*=\s*(?<FileName>.+)");
-                    Match matchSL = sLMatcher.Match(reader.ReadLine());                  
-                    if (matchSL.Success && File.Exists(matchSL.Groups["FileName"].Value)) {
-                        FileInfo file = new FileInfo(matchSL.Groups["FileName"].Value);
+                    Regex fileMatcher = new Regex(@"COM\d+\s*=\s*(?<FileName>.+)");
+                    Match fileMatch = fileMatcher.Match(reader.ReadLine());                  
+                    if (fileMatch.Success && File.Exists(fileMatch.Groups["FileName"].Value)) {
+                        FileInfo file = new FileInfo(fileMatch.Groups["FileName"].Value);
                         // Keyed by file name only, so two paths ending in the same name keep just
                         // the last one read; the sorted key order is the order shown in the list.
                         serialFiles[file.Name] = file;
@@ -73,7 +73,7 @@ namespace Jalberel.Bsap.DlmMonitor {
             ipFiles = new SortedList<string,FileInfo>();
 
             try {
-                // Attempt to find the BSAP configuration file the file.
+                // Attempt to find the IP configuration file.
                 FileInfo configFile = new FileInfo(systemRoot + "\\BSIPDRV.INI");
                 if (!configFile.Exists) {
                     throw new Exception("IP configuration file does not exist.");
@@ -83,10 +83,10 @@ namespace Jalberel.Bsap.DlmMonitor {
                 string line;
                 do { line = reader.ReadLine(); } while (line != null && line != "[DLM]");
                 while (reader.Peek() > -1 && reader.Peek() != '[') {
-                    Regex sLMatcher = new Regex(@"File\s*=\s*(?<FileName>.+)");
-                    Match matchSL = sLMatcher.Match(reader.ReadLine());                  
-                    if (matchSL.Success && File.Exists(matchSL.Groups["FileName"].Value)) {
-                        FileInfo file = new FileInfo(matchSL.Groups["FileName"].Value);
+                    Regex fileMatcher = new Regex(@"File\s*=\s*(?<FileName>.+)");
+                    Match fileMatch = fileMatcher.Match(reader.ReadLine());                  
+                    if (fileMatch.Success && File.Exists(fileMatch.Groups["FileName"].Value)) {
+                        FileInfo file = new FileInfo(fileMatch.Groups["FileName"].Value);
                         ipFiles[file.Name] = file;
 
                     }

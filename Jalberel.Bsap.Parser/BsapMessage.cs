@@ -159,8 +159,8 @@ namespace Jalberel.Bsap.Parser
 			rawMessage = rawMessage.Remove(0, 6);
 
 			// Extract the Group number
-			this.detailFields["Group Number"] = new MessageField(rawMessage.Substring(0, 3), "Group Number");
-			rawMessage = rawMessage.Remove(0, 3);
+			this.detailFields["Group Number"] = new MessageField(rawMessage.Substring(0, byteLength), "Group Number");
+			rawMessage = rawMessage.Remove(0, byteLength);
 			
 		}
 		
@@ -211,14 +211,14 @@ namespace Jalberel.Bsap.Parser
 		{
 			
 			// Extract the local address from the message
-			this.detailFields["Local Address"] = new MessageField(rawMessage.Substring(0, 3), "Local Address");
+			this.detailFields["Local Address"] = new MessageField(rawMessage.Substring(0, byteLength), "Local Address");
 			this.address = this.detailFields["Local Address"].Value;
-			rawMessage = rawMessage.Remove(0, 3);
+			rawMessage = rawMessage.Remove(0, byteLength);
 
 			// Extract the serial number from the message
-			this.detailFields["Serial Number"] = new MessageField(rawMessage.Substring(0, 3), "Serial Number");
+			this.detailFields["Serial Number"] = new MessageField(rawMessage.Substring(0, byteLength), "Serial Number");
 			this.serialNumber = this.detailFields["Serial Number"].Value;
-			rawMessage = rawMessage.Remove(0, 3);
+			rawMessage = rawMessage.Remove(0, byteLength);
 
 			// Unless the local address is 00 00, this is a global message so send the appropriate
 			// global header segments through the parser and know that the message is global
@@ -232,8 +232,8 @@ namespace Jalberel.Bsap.Parser
 			}
 
 			// Determine the message type
-			string key = rawMessage.Substring(0, 3).TrimEnd();
-			rawMessage = rawMessage.Remove(0, 3);
+			string key = rawMessage.Substring(0, byteLength).TrimEnd();
+			rawMessage = rawMessage.Remove(0, byteLength);
 			try
 			{
 				this.type = messageTypes[key];
@@ -293,8 +293,8 @@ namespace Jalberel.Bsap.Parser
 			rawMessage = rawMessage.Remove(0, 6);
 			this.detailFields["Source Address"] = new MessageField(rawMessage.Substring(0, 6), "Source Address");
 			rawMessage = rawMessage.Remove(0, 6);
-			this.detailFields["Control Byte"] = new MessageField(rawMessage.Substring(0, 3), "Control Byte");
-			rawMessage = rawMessage.Remove(0, 3);
+			this.detailFields["Control Byte"] = new MessageField(rawMessage.Substring(0, byteLength), "Control Byte");
+			rawMessage = rawMessage.Remove(0, byteLength);
 		}
 		
 		/// <summary>
@@ -307,15 +307,15 @@ namespace Jalberel.Bsap.Parser
 			rawMessage = rawMessage.Remove(0, 6);
 			if (this.IsRequest)
 			{
-				this.detailFields["Source Code"] = new MessageField(rawMessage.Substring(0, 3), "Source Code");
+				this.detailFields["Source Code"] = new MessageField(rawMessage.Substring(0, byteLength), "Source Code");
 			}
 			else
 			{
-				this.detailFields["Destination Code"] = new MessageField(rawMessage.Substring(0, 3), "Destination Code");
+				this.detailFields["Destination Code"] = new MessageField(rawMessage.Substring(0, byteLength), "Destination Code");
 			}
-			rawMessage = rawMessage.Remove(0, 3);
-			this.detailFields["Node Status Byte"] = new MessageField(rawMessage.Substring(0, 3), "Node Status Byte", null, GetNSBHelp(rawMessage.Substring(0, 3)));
-			rawMessage = rawMessage.Remove(0, 3);
+			rawMessage = rawMessage.Remove(0, byteLength);
+			this.detailFields["Node Status Byte"] = new MessageField(rawMessage.Substring(0, byteLength), "Node Status Byte", null, GetNSBHelp(rawMessage.Substring(0, byteLength)));
+			rawMessage = rawMessage.Remove(0, byteLength);
 		}
 
         #endregion
@@ -1058,7 +1058,7 @@ namespace Jalberel.Bsap.Parser
 		{
 			try
 			{
-				byte[] bytes = new byte[byteSequence.Length / 3];
+				byte[] bytes = new byte[byteSequence.Length / byteLength];
 				for (int i = 0; i < bytes.Length; i++)
 				{
 					bytes[i] = byte.Parse(GetSubSequence(byteSequence, i, 1), NumberStyles.HexNumber);

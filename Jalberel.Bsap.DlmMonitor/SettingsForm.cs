@@ -31,8 +31,8 @@ namespace Jalberel.Bsap.DlmMonitor
             // Maximum, so a saved rate below 500 ms or a count below 10 or above 10,000 would fail
             // here.
             refreshRateControl.Value        = (decimal)Properties.Settings.Default.RefreshRate/1000;
-            maxDisplayedMessagesControl.Value  = (decimal)Properties.Settings.Default.MaxDisplayedMessages;
-            maxReadMessagesControl.Value  = (decimal)Properties.Settings.Default.MaxReadMessages;
+            maxDisplayedMessagesControl.Value  = Properties.Settings.Default.MaxDisplayedMessages;
+            maxReadMessagesControl.Value  = Properties.Settings.Default.MaxReadMessages;
             groupByPacketCheck.Checked      = Properties.Settings.Default.GroupByPacket;
             saveFiltersCheck.Checked      = Properties.Settings.Default.SaveFilters;
 

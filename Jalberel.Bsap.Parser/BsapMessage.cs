@@ -123,7 +123,7 @@ namespace Jalberel.Bsap.Parser
 			this.isEbsap = true;
 
 			// Calculate the message size
-			this.size = (int)(rawMessage.Length / byteLength);
+			this.size = rawMessage.Length / byteLength;
 
 			// Extract the garbage at the start of the message
 			this.frontGarbageSegment = rawMessage.Substring(0, rawMessage.IndexOf("10 01"));
@@ -193,7 +193,7 @@ namespace Jalberel.Bsap.Parser
 			}
 
 			// Calculate the message size
-			this.size = (int)(rawMessage.Length / byteLength);
+			this.size = rawMessage.Length / byteLength;
 			
 			// Extract the first six QBSAP control
 			// characters from the main message
@@ -903,7 +903,7 @@ namespace Jalberel.Bsap.Parser
 
 			// Example: for "41 42 00 33 " starting at byte 0, endIndex is 6, and (6 + 3) / 3 gives
 			// nextByteIndex 3.
-			nextByteIndex = (int)((endIndex + byteLength) / byteLength);
+			nextByteIndex = (endIndex + byteLength) / byteLength;
 			// For "41 00 " with no byte after the terminator, 2 * 3 = 6 is past the last
 			// character, so the result is -1.
 			if (nextByteIndex * byteLength > byteSequence.Length - 1)
@@ -1063,8 +1063,7 @@ namespace Jalberel.Bsap.Parser
 				{
 					bytes[i] = byte.Parse(GetSubSequence(byteSequence, i, 1), NumberStyles.HexNumber);
 				}
-				ASCIIEncoding ascEn = new ASCIIEncoding();
-				return "\"" + ascEn.GetString(bytes).Replace("\0", "") + "\"";
+				return "\"" + Encoding.ASCII.GetString(bytes).Replace("\0", "") + "\"";
 			}
 			catch (Exception ex)
 			{
@@ -1677,8 +1676,7 @@ namespace Jalberel.Bsap.Parser
 		{
 			if (!this.requestMessage.IsContentParsed)
 			{
-                Exception error;
-                error = this.requestMessage.ParseContent();
+                Exception error = this.requestMessage.ParseContent();
                 if (error != null)
 				{
 					throw new Exception("The content of this message's request was unable to be parsed.", error);
@@ -2329,7 +2327,7 @@ namespace Jalberel.Bsap.Parser
 				// Reopens the file and skips the lines already consumed, one at a time.
 				for (int i = 1; i < filePosition; i++)
 				{
-					firstLine = inputStream.ReadLine();
+					inputStream.ReadLine();
 				}
 			}
 			catch (Exception ex)
@@ -2395,8 +2393,6 @@ namespace Jalberel.Bsap.Parser
 		/// </summary>
 		private static void SeparateMessagesSerial(StreamReader inputStream, ref List<BsapMessage> messageList, ref int filePosition, int maximumMessageCount, string firstLine)
 		{
-			BsapMessage message;
-			string rawMessage;
 			string messageBuilder = "";
 			string line = null;
 			while (messageList.Count < maximumMessageCount)
@@ -2461,9 +2457,7 @@ namespace Jalberel.Bsap.Parser
 					continue;
 				}
 
-				rawMessage = messageBuilder;
-				message = new BsapMessage(rawMessage, false, messageList);
-				messageList.Add(message);
+				messageList.Add(new BsapMessage(messageBuilder, false, messageList));
 				messageBuilder = "";
 			}
 		}
